@@ -105,7 +105,7 @@ namespace AsterDodge
       CollisionImage lImg = astImgL[astType];
       Sprite s1 = new Sprite( lImg.mTexture,
                               new Vector2( astX, astY ),
-                              0, 0);
+                              lImg.mXBuffer, lImg.mYBuffer);
 
       int astSpeed = Utility.RandomNumber(80, 280 );
       astnew = new AST( astType,         // type
