@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -251,8 +252,7 @@ namespace AsterDodge.Tests
 
             foreach (AST lAst in new[] { m_enemies.astl.GetItem(0), m_enemies.astl.GetItem(1) })
             {
-                CollisionImage lImg = new[] { Utility.mAst1, Utility.mAst2, Utility.mAst3, Utility.mAst4, Utility.mAst5,
-                    Utility.mAst6, Utility.mAst7, Utility.mAst8, Utility.mAst9 }[lAst.astType];
+                CollisionImage lImg = GameFixture.Field<List<CollisionImage>>(m_enemies, "astImgL")[lAst.astType];
                 Assert.Equal(lImg.mXBuffer, lAst.GetHitArea().X - (int)lAst.sprite.Position.X);
                 Assert.Equal(lImg.mYBuffer, lAst.GetHitArea().Y - (int)lAst.sprite.Position.Y);
             }

@@ -25,14 +25,10 @@ namespace AsterDodge
         private AnimatedSprite mAnim;           // animation of the current type
         private Vector2 mPosition;              // center of the rocket
 
-        // constructor: no content is loaded yet, so no textures here
+        // constructor: no content is loaded yet, so no textures here; Reset sets the rest
         public Player()
         {
             MyLibrary.MyLog.WriteLine("Player.Player:1:");
-            g_iPlayerScore = 0;
-            g_iPlayerLives = START_LIVES;
-            mAnimType = AnimType.STRAIGHT;
-            mAnim = null;
         }
 
         // Reset
