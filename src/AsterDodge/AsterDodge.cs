@@ -18,8 +18,8 @@ namespace AsterDodge
         public AsterDodge()
         {
             Utility.graphics = new GraphicsDeviceManager(this);
-            Utility.graphics.PreferredBackBufferWidth = 1024;
-            Utility.graphics.PreferredBackBufferHeight = 768;
+            Utility.graphics.PreferredBackBufferWidth = Utility.SCREEN_WIDTH;
+            Utility.graphics.PreferredBackBufferHeight = Utility.SCREEN_HEIGHT;
             TargetElapsedTime = new System.TimeSpan(250000);
             Utility.graphics.ApplyChanges();
             Utility.device = GraphicsDevice;

@@ -226,7 +226,7 @@ namespace AsterDodge
       {
         AST a1 = astl.GetItem(k);
         a1.sprite.Update( gt, new Microsoft.Xna.Framework.Vector2( 0.0f, a1.spd ), new Microsoft.Xna.Framework.Vector2( 0.0f, 1.0f ));
-        if (a1.sprite.Position.Y > 768)
+        if (a1.sprite.Position.Y > Utility.SCREEN_HEIGHT)
         {
           // score an avoidance
           score = score + 10;
