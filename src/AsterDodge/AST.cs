@@ -53,9 +53,8 @@ namespace AsterDodge
         // save info
         public override string ToString()
         {
-            string retVal = "astType=" + astType + ", hit=" + astHitAlready + ", dmg=" +
+            return "astType=" + astType + ", hit=" + astHitAlready + ", dmg=" +
                 dmg + ", spd=" + spd + ", sprite=(" + sprite.ToString() +  ")";
-            return retVal;
         }
         public void Logit(string hdr )
         {

@@ -225,7 +225,7 @@ namespace AsterDodge
       for (k = 0; k < astl.Length; k++)
       {
         AST a1 = astl.GetItem(k);
-        a1.sprite.Update( gt, new Microsoft.Xna.Framework.Vector2( 0.0f, a1.spd ), new Microsoft.Xna.Framework.Vector2( 0.0f, 1.0f ));
+        a1.sprite.Update( gt, new Vector2( 0.0f, a1.spd ), new Vector2( 0.0f, 1.0f ));
         if (a1.sprite.Position.Y > Utility.SCREEN_HEIGHT)
         {
           // score an avoidance

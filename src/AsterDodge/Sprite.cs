@@ -90,8 +90,7 @@ namespace AsterDodge
         }
         public static Sprite Copy( Sprite a )
         {
-            Sprite from = (Sprite)a.MemberwiseClone();
-            return from;
+            return (Sprite)a.MemberwiseClone();
         }
         public void Update(GameTime theGameTime, Vector2 theSpeed, Vector2 theDirection)
         {
@@ -129,22 +128,20 @@ namespace AsterDodge
             Vector2 a1Pos = a1.mPosition;
             Rectangle a1Size = a1.Size;
             Rectangle a1Over = new Rectangle((int)(a1Pos.X - buffer.X), (int)(a1Pos.Y - buffer.Y),
-                (int)(a1Size.Width+(buffer.X * (float)2.0)),
-                (int)(a1Size.Height+(buffer.Y * (float)2.0)));
+                (int)(a1Size.Width+(buffer.X * 2.0f)),
+                (int)(a1Size.Height+(buffer.Y * 2.0f)));
             Vector2 a2Pos = a2.mPosition;
             Rectangle a2Size = a2.Size;
-            Rectangle a2Size2 = new Rectangle((int)a2Pos.X, (int)a2Pos.Y, a2Size.Width, a2Size.Height);
-            bool retVal = a1Over.Intersects(a2Size2);
-            return retVal;
+            Rectangle a2Area = new Rectangle((int)a2Pos.X, (int)a2Pos.Y, a2Size.Width, a2Size.Height);
+            return a1Over.Intersects(a2Area);
         }
 
         // write it all... (in one line)
         public override string ToString()
         {
-            string retVal = "Position=" + mPosition.ToString() + ", Size=" +
+            return "Position=" + mPosition.ToString() + ", Size=" +
                 Size.ToString() + ", mScale=" + mScale + ", mTexture=" + mSpriteTexture.ToString() +
                 ", XBuf=" + mXBuffer + ", YBuf=" + mYBuffer;
-            return retVal;
         }
     }
 }
