@@ -15,7 +15,7 @@ namespace AsterDodge
         public int astType;         // one of ASTTYPE_GRAYSMML etc
         public bool astHitAlready;  // set if hit collision already... no more hits fer uz
         public int dmg;             // if hits player until he moves
-        public int spd;             // speed in prec per frame
+        public int spd;             // speed in pixels per second
         public Sprite sprite;       // the object drawn...
         // ctor provides all the params
         public AST()
@@ -46,9 +46,9 @@ namespace AsterDodge
         // Sigh; memberwiseClone did work but with *8 speeds n such
         public static AST Copy( AST a )
         {
-            AST from = (AST)a.MemberwiseClone();
-            from.sprite = new Sprite(a.sprite);
-            return from;
+            AST copy = (AST)a.MemberwiseClone();
+            copy.sprite = new Sprite(a.sprite);
+            return copy;
         }
         // save info
         public override string ToString()

@@ -144,7 +144,7 @@ namespace AsterDodge
                               0, 0);
 
       AST    d1 = new AST( 3,  // type
-                           true,  // vel
+                           true,  // hit
                            5,     // damage
                            6,     // spd
                            s1,    // sprite

@@ -109,7 +109,7 @@ namespace AsterDodge
 
       int astSpeed = Utility.RandomNumber(80, 280 );
       astnew = new AST( astType,         // type
-                        false,           // vel
+                        false,           // hit
                         astDmg,          // damage
                         astSpeed,        // speed
                         s1,              // sprite

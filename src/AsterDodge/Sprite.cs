@@ -103,7 +103,7 @@ namespace AsterDodge
             theSpriteBatch.Draw(
                 mSpriteTexture,     // obj to draw
                 mPosition,          // x,y params
-                new Rectangle(      // sourcerectangle : a Remangle...
+                new Rectangle(      // sourcerectangle : a Rectangle...
                     0, 0,           // taken from 0,0
                     mSpriteTexture.Width,       // of width/height of image
                     mSpriteTexture.Height ),
